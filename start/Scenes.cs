@@ -71,7 +71,7 @@ public static class Scenes
 			Box("ItemDestroyZone", typeof(ItemDestroyZone), new Vector3(0, 0, 16 * side), new Vector3(60, 20, 6)).collider.isTrigger = true;
 		}
 
-		GameObject hero = new GameObject("Player") { tag = "Player" };
+		GameObject hero = new GameObject("Player") { tag = "Player", layer = LayerMask.NameToLayer("Player") };
 		hero.AddComponent<Rigidbody>().drag = 2;
 		BoxCollider body = hero.AddComponent<BoxCollider>();
 		body.center = new Vector3(0, 1, 0);
@@ -141,6 +141,10 @@ public static class Scenes
 		hit.GetComponent<ParticleSystem>().duration = 0.2f;
 		GameObject poison = Prefab("PoisonArea", typeof(BoxCollider), typeof(Poison));
 		poison.collider.isTrigger = true;
+		// The poison area touches only the hero.
+		poison.layer = LayerMask.NameToLayer("Poison");
+		foreach (string layer in new[] { "Default", "Enemy", "Item", "Ground" })
+			Physics.IgnoreLayerCollision(poison.layer, LayerMask.NameToLayer(layer));
 		poison.collider.enabled = false;
 		((BoxCollider)poison.collider).size = new Vector3(3, 1, 3);
 		Set(effect, "hitPrefab", hit);

@@ -80,6 +80,14 @@ namespace UnityEngine
 	{
 		public const float GRAVITY = 9.81f;
 		internal static HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>();
+		static readonly HashSet<int> ignored = new HashSet<int>();
+
+		/// <summary>The layer collision matrix of the project's settings.</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) { ignored.Add(layer1 * 32 + layer2); ignored.Add(layer2 * 32 + layer1); }
+			else { ignored.Remove(layer1 * 32 + layer2); ignored.Remove(layer2 * 32 + layer1); }
+		}
 
 		static List<Collider> Colliders()
 		{
@@ -102,7 +110,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (a.gameObject == b.gameObject || (!a.rigidbody && !b.rigidbody) || !Overlap(a, b)) continue;
+					if (a.gameObject == b.gameObject || (!a.rigidbody && !b.rigidbody) || ignored.Contains(a.gameObject.layer * 32 + b.gameObject.layer) || !Overlap(a, b)) continue;
 					var pair = Tuple.Create(a, b);
 					now.Add(pair);
 					bool trigger = a.isTrigger || b.isTrigger, was = contacts.Contains(pair);
