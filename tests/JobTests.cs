@@ -67,6 +67,9 @@ public class JobTests
 		Start();
 		Do("wait 0.1");
 		Assert.Equal("English", Localization.language);
+		Do("tap OptionButton");
+		Application.LoadLevel(0);
+		Do("wait 0.1");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Contains("banner show", log);
 	}
@@ -368,6 +371,8 @@ public class JobTests
 		Assert.Equal("3", Text("StreakLabel"));
 		Do("wait 8");
 		Assert.Equal("2", Text("StreakLabel"));
+		Do("wait 12");
+		Assert.Equal("1", Text("StreakLabel"));
 	}
 
 	[Fact]
@@ -388,6 +393,17 @@ public class JobTests
 		GameObject lost = Drop("Rifle", new Vector3(23, 0, 0));
 		Do("wait 0.1");
 		Assert.False(lost.activeSelf);
+	}
+
+	[Fact]
+	public void AfterTheFirstSMGOnlyUnlockedItemsDrop()
+	{
+		Game();
+		ItemDropSystem drops = Find("EnemyManager").GetComponent<ItemDropSystem>();
+		for (int i = 0; i < 100; i++) drops.DropChance(new Vector3(i % 10, 0, 6));
+		Assert.Single(Engine.Objects, go => go.tag == "SMG");
+		Assert.True(Engine.Objects.Count(go => go.tag == "HealItem") > 10);
+		Assert.DoesNotContain(Engine.Objects, go => go.tag == "Shotgun" || go.tag == "Rifle");
 	}
 
 	[Fact]
