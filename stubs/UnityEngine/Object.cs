@@ -208,7 +208,8 @@ namespace UnityEngine
 				enabledField = value;
 				MonoBehaviour m = this as MonoBehaviour;
 				if (m == null || !m.awoken || !gameObject.activeInHierarchy) return;
-				if (value) m.Wake(); else m.Sleep();
+				if (value) m.Wake();
+				else if (m.enabledNow) { m.enabledNow = false; m.Send("OnDisable"); }
 			}
 		}
 	}
@@ -243,6 +244,7 @@ namespace UnityEngine
 			if (enabledField && !enabledNow && !destroyed && gameObject.activeInHierarchy) { enabledNow = true; Send("OnEnable"); }
 		}
 
+		/// <summary>The object goes inactive: its coroutines end.</summary>
 		internal void Sleep()
 		{
 			Engine.routines.RemoveAll(r => r.owner == this);
