@@ -32,19 +32,23 @@ public class JobTests
 
 	static EnemyAI[] Enemies { get { return Engine.Objects.Select(go => go.GetComponent<EnemyAI>()).Where(e => e && e.collider.enabled).ToArray(); } }
 
-	static void Game(bool endless = false)
+	/// <summary>Starts map1 (or the endless map); without waves only the test's own enemies come.</summary>
+	static void Game(bool endless = false, bool waves = false)
 	{
 		Start();
 		PlayerPrefs.SetInt("firstGame", 1);
 		Do("tap MapSelectButton");
 		if (endless) Do("tap ModeToggle");
-		Do("tap PlayButton", "wait 1.1");
+		Do("tap PlayButton");
+		Find("SpawnManager").GetComponent<SpawnManager>().enabled = waves;
+		Do("wait 1.1");
 	}
 
+	/// <summary>An enemy of that type at x, z from the hero.</summary>
 	static EnemyAI Spawn(EnemyType type, float x, float z)
 	{
 		Transform point = new GameObject("point").transform;
-		point.position = new Vector3(x, 0, z);
+		point.position = Find("Player").transform.position + new Vector3(x, 0, z);
 		SingletonMonoBehaviour<EnemyManager>.Instance.EnemyOn(point, (int)type);
 		return Engine.Objects.Select(go => go.GetComponent<EnemyAI>()).Last(e => e && Vector3.Distance(e.transform.position, point.position) < 0.1f);
 	}
@@ -276,7 +280,7 @@ public class JobTests
 	[Fact]
 	public void EndlessWavesNeverEnd()
 	{
-		Game(true);
+		Game(true, true);
 		SpawnManager spawn = Find("SpawnManager").GetComponent<SpawnManager>();
 		for (int i = 0; i < 2000 && spawn.waveNumber <= 21; i++)
 		{
@@ -322,16 +326,17 @@ public class JobTests
 	{
 		Game();
 		EnemyAI biter = Spawn(EnemyType.NORMAL, -6, 0);
-		Do("wait 2.5");
-		Assert.True(Vector3.Distance(biter.transform.position, Vector3.zero) < 2);
+		Do("wait 1");
+		Assert.True(Vector3.Distance(biter.transform.position, Find("Player").transform.position) < 4);
+		Do("wait 1.5");
 		Assert.True(Health < 1);
 		biter.Damaged(100);
 		Do("wait 0.1");
-		EnemyAI gero = Spawn(EnemyType.GERO, 0, -4);
+		EnemyAI gero = Spawn(EnemyType.GERO, 0, -3.5f);
 		Assert.Contains("sound BLASTER_HIT", Do("wait 1.5"));
 		Assert.True(SingletonMonoBehaviour<EffectManager>.Instance.slowEffect.isPlaying);
 		gero.Damaged(100);
-		EnemyAI tackle = Spawn(EnemyType.TACKLE, 6, 0);
+		EnemyAI tackle = Spawn(EnemyType.TACKLE, 4, 0);
 		Do("wait 0.45");
 		Assert.True(tackle.rigidbody.velocity.magnitude > 5);
 		tackle.Damaged(100);
