@@ -29,15 +29,16 @@ public static class Program
 	{
 		string[] words = line.Trim().Split(' ');
 		float a = words.Length > 2 ? Number(words[words.Length - 2]) : 0, b = words.Length > 1 ? Number(words.Last()) : 0;
+		GameObject target = words.Length > 1 ? Engine.Objects.LastOrDefault(go => go.name == words[1]) : null;
+		if ((words[0] == "tap" || words[0] == "slide") && target == null) return "no active" + line.Substring(words[0].Length) + "\n";
+		if (words[0] == "touch" && Camera.main == null) return "no ground to touch here\n";
 		switch (words[0])
 		{
 			case "tap":
-				GameObject button = Engine.Objects.LastOrDefault(go => go.name == words[1]);
-				if (button == null) return "no active " + words[1] + "\n";
-				button.SendMessage("OnClick");
+				target.SendMessage("OnClick");
 				break;
 			case "slide":
-				UISlider slider = Engine.Objects.Last(go => go.name == words[1]).GetComponent<UISlider>();
+				UISlider slider = target.GetComponent<UISlider>();
 				slider.value = b;
 				if (slider.onDragFinished != null) slider.onDragFinished();
 				break;
