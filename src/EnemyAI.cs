@@ -15,6 +15,9 @@ public class EnemyAI : Pathfinding
 	private float health;
 	private bool attackEnable = true;
 	private bool newPath = true;
+	// The running path search and attack, kept so that death can stop them.
+	private IEnumerator pathRoutine;
+	private IEnumerator attackRoutine;
 
 	public delegate void DeadCallback(int score);
 	public static DeadCallback dead;
@@ -54,7 +57,7 @@ public class EnemyAI : Pathfinding
 	{
 		if (newPath)
 		{
-			StartCoroutine(NewPath());
+			StartCoroutine(pathRoutine = NewPath());
 		}
 		yield return null;
 
@@ -69,17 +72,17 @@ public class EnemyAI : Pathfinding
 				{
 				// ゲロ
 				case EnemyType.GERO:
-					StartCoroutine(GeroAttackOn());
+					StartCoroutine(attackRoutine = GeroAttackOn());
 					break;
 					
 				// 突進
 				case EnemyType.TACKLE:
-					StartCoroutine(KamikazeAttackOn());
+					StartCoroutine(attackRoutine = KamikazeAttackOn());
 					break;
 
 					// 攻撃
 				default:
-					StartCoroutine(AttackOn());
+					StartCoroutine(attackRoutine = AttackOn());
 					break;
 				}
 			}
@@ -87,7 +90,7 @@ public class EnemyAI : Pathfinding
 			{
 				if (newPath)
 				{
-					StartCoroutine(NewPath());
+					StartCoroutine(pathRoutine = NewPath());
 				}
 				// The enemy moves only in the Walk state, so hit and attack animations hold it in
 				// place.
@@ -104,10 +107,8 @@ public class EnemyAI : Pathfinding
 		{
 			dead(data.point);
 		}
-		StopCoroutine(NewPath());
-		StopCoroutine(AttackOn());
-		StopCoroutine(GeroAttackOn());
-		StopCoroutine(KamikazeAttackOn());
+		StopCoroutine(pathRoutine);
+		StopCoroutine(attackRoutine);
 
 		// 死亡
 		SingletonMonoBehaviour<SoundManager>.Instance.PlayDeadVoice();

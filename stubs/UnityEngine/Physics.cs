@@ -33,7 +33,7 @@ namespace UnityEngine
 		internal Vector3 Max { get { return Center + Extents; } }
 		Vector3 Center
 		{
-			get { Vector3 s = transform.localScale; return transform.position + new Vector3(center.x * s.x, center.y * s.y, center.z * s.z); }
+			get { Vector3 s = transform.localScale; return transform.position + transform.rotation * new Vector3(center.x * s.x, center.y * s.y, center.z * s.z); }
 		}
 	}
 
