@@ -26,7 +26,7 @@ public class UnitHUD : MonoBehaviour
 		}
 
         // Offsets the anchor from the target before projecting it.
-        Vector3 worldPos = new Vector3(target.position.x * 1.2f, target.position.y - 2, target.position.z);
+        Vector3 worldPos = new Vector3(target.position.x + 1.2f, target.position.y - 2, target.position.z);
 
         // An extra z step of 1 applies only when the target's yaw is between 90 and 240 degrees.
         if (target.eulerAngles.y > 90)

@@ -346,6 +346,10 @@ public class JobTests
 		Assert.True(biter.transform.position.y < 0 || !biter.gameObject.activeSelf);
 		Do("wait 3");
 		Assert.False(biter.gameObject.activeSelf);
+		EnemyAI dying = Spawn(EnemyType.NORMAL, -1.2f, 0);
+		Do("wait 0.1");
+		dying.Damaged(100);
+		Assert.DoesNotContain("sound ATTACK", Do("wait 1"));
 	}
 
 	[Fact]
@@ -467,6 +471,12 @@ public class JobTests
 		Vector3 before = bar.transform.position;
 		Do("tilt 1 1", "wait 0.3", "tilt 0 0");
 		Assert.True(bar.transform.position.x > before.x && bar.transform.position.y > before.y);
+		Camera ui = NGUITools.FindCameraForLayer(bar.layer);
+		Func<Vector3> offset = () => bar.transform.position - ui.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(Find("Player").transform.position));
+		Vector3 near = offset();
+		Find("Player").transform.position = new Vector3(14, 0, 0);
+		Do("wait 0.1");
+		Assert.Equal(near.x, offset().x, 2);
 		UnityEngine.Object.Destroy(Find("Player"));
 		Do("wait 0.1");
 		Assert.False(bar);
