@@ -127,6 +127,7 @@ public class AD : SingletonMonoBehaviour<AD> {
 	{
 		// Loads a fresh interstitial after closing, because a shown ad cannot be shown again.
 		if( !interstitial.IsLoaded() ) {
+			interstitial.Destroy() ;
 			RequestInterstitial() ;
 		}
 	}

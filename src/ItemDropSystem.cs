@@ -93,8 +93,9 @@ public class ItemDropSystem : MonoBehaviour
 		ItemData item = data.Find(x => x.tag.Contains(tagName));
 		if (item != null)
 		{
+			// Only an unlocked entry, one before maxDropNumber in the sorted list, lowers the count.
+			maxDropNumber -= (data.IndexOf(item) >= maxDropNumber) ? 0 : 1;
 			data.Remove(item);
-			maxDropNumber -= (maxDropNumber <= 0) ? 0 : 1;
 		}
 	}
 }

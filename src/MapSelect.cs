@@ -57,13 +57,13 @@ public class MapSelect : MonoBehaviour {
 
     public void PrevMap()
     {
-        if (mapNumber - 1 >= TOTAL_MAP_NUMBER)
+        if (mapNumber - 1 >= 1)
         {
             mapNumber--;
         }
         else
         {
-            mapNumber = TOTAL_MAP_NUMBER;
+            mapNumber = 1;
         }
         mapSprite.spriteName = "map" + mapNumber;
         LoadMode(modeToggle);
