@@ -38,7 +38,7 @@ public class ConfirmGUI : MonoBehaviour {
 			explain.text = "ARE YOU SURE YOU WANT TO QUIT THE GAME?" ;
 			// Marker value for quitting rather than a scene index; an unknown mode leaves the text
 			// and level unchanged.
-			loadScript.loadLevel = -99 ;
+			loadScript.loadLevel = LoadSceneOnClick.APPLICATION_QUIT ;
 		}
 		
 		gameObject.SetActive(true) ; 

@@ -40,14 +40,13 @@ public class Options : MonoBehaviour {
     public void RestartButtonOnClick()
     {
         GameObject confirmPrefab = Resources.Load<GameObject>("Prefabs/ConfirmPanel");
-        // The codes 0 and 1 passed to ConfirmEnable tell the restart and return actions apart.
-        NGUITools.AddChild(UICamera.currentCamera.gameObject, confirmPrefab).GetComponent<ConfirmGUI>().ConfirmEnable(0, gameObject);
+        NGUITools.AddChild(UICamera.currentCamera.gameObject, confirmPrefab).GetComponent<ConfirmGUI>().ConfirmEnable((byte)eMenuMode.RESTART, gameObject);
     }
 
     public void ReturnButtonOnClick()
     {
         GameObject confirmPrefab = Resources.Load<GameObject>("Prefabs/ConfirmPanel");
-        NGUITools.AddChild(UICamera.currentCamera.gameObject, confirmPrefab).GetComponent<ConfirmGUI>().ConfirmEnable(1, gameObject);
+        NGUITools.AddChild(UICamera.currentCamera.gameObject, confirmPrefab).GetComponent<ConfirmGUI>().ConfirmEnable((byte)eMenuMode.RETURNMAINMENU, gameObject);
     }
 
 }

@@ -41,9 +41,7 @@ public class TitleGUI : MonoBehaviour {
             if (titlePanel.activeSelf)
             {
                 GameObject confirmPrefab = Resources.Load<GameObject>("Prefabs/ConfirmPanel");
-                // Code 2 is passed to ConfirmEnable here, with titlePanel handed over alongside
-                // it.
-                NGUITools.AddChild(gameObject, confirmPrefab).GetComponent<ConfirmGUI>().ConfirmEnable(2, titlePanel);
+                NGUITools.AddChild(gameObject, confirmPrefab).GetComponent<ConfirmGUI>().ConfirmEnable((byte)eMenuMode.QUIT, titlePanel);
             }
             else if (helpPanel.activeSelf || mapSelectPanel.activeSelf)
             {
