@@ -6,7 +6,7 @@ public class AD : SingletonMonoBehaviour<AD> {
 	
 	BannerView bannerView = null;
 	InterstitialAd interstitial ;
-	private bool isTestMode = (false );
+	private bool isTestMode = false ;
 	
 	// AndroidのJavaクラスの取得
 	AndroidJavaClass plugin;
@@ -108,15 +108,13 @@ public class AD : SingletonMonoBehaviour<AD> {
 	{
 		//テスト中 
 		if ( isTestMode ) {
-			AdRequest request = new AdRequest.Builder()
+			return new AdRequest.Builder()
 				.AddTestDevice("YOUR_TEST_DEVICE_ID_1")	//GalaxyS
 				.AddTestDevice("YOUR_TEST_DEVICE_ID_2")	//Nexus7
 				.Build();
-			return request ;
 		} else {
-			AdRequest request = new AdRequest.Builder()
+			return new AdRequest.Builder()
 				.Build();
-			return request ;
 		}
 	}
 	

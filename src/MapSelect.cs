@@ -82,7 +82,7 @@ public class MapSelect : MonoBehaviour {
         // "mapEndless1wave" and then "mapEndless1clear". A missing key reads as 0.
         scoreLabel.text = PlayerPrefs.GetInt(sb.Append(mapName).Append(mapNumber).Append("score").ToString(), 0).ToString();
         waveScoreLabel.text = PlayerPrefs.GetInt(sb.Replace("score", "wave").ToString(), 0).ToString();
-        clearedLabel.SetActive((PlayerPrefs.GetInt(sb.Replace("wave", "clear").ToString(), 0) == 1));
+        clearedLabel.SetActive(PlayerPrefs.GetInt(sb.Replace("wave", "clear").ToString(), 0) == 1);
         DescriptionLoad(isNormalMode);
     }
 
