@@ -108,7 +108,11 @@ public class EnemyAI : Pathfinding
 			dead(data.point);
 		}
 		StopCoroutine(pathRoutine);
-		StopCoroutine(attackRoutine);
+		// An enemy killed before its first attack has none to stop, and the engine rejects a null routine.
+		if (attackRoutine != null)
+		{
+			StopCoroutine(attackRoutine);
+		}
 
 		// 死亡
 		SingletonMonoBehaviour<SoundManager>.Instance.PlayDeadVoice();
